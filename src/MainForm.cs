@@ -1475,8 +1475,8 @@ namespace kbdconfig
         }
 
         /// <summary>
-        /// With a non-None actionType, act stays null and nothing is created. The KeyMapping
-        /// import, which passes EmulateKeyPress, therefore sets Action to null.
+        /// A non-None actionType, as the KeyMapping import passes, is created as given; with None
+        /// the type is read from the node, and a node without one gives null.
         /// </summary>
         private ActionInfo LoadAction(XmlNode node, ActionInfo.ActionType actionType)
         {
@@ -1492,8 +1492,9 @@ namespace kbdconfig
             if (actionType == ActionInfo.ActionType.None && data.ContainsKey("ActionType"))
             {
                 actionType = ActionsFactory.GetActionType(data["ActionType"]);
-                act = ActionsFactory.CreateAction(actionType);
             }
+            if (actionType != ActionInfo.ActionType.None)
+                act = ActionsFactory.CreateAction(actionType);
 
             if (act != null)
                 act.Load(data);
