@@ -135,7 +135,7 @@ namespace kbdconfig
 			// 
 			this.keyName.Location = new System.Drawing.Point(109, 3);
 			this.keyName.Name = "keyName";
-			this.keyName.Size = new System.Drawing.Size(368, 40);
+			this.keyName.Size = new System.Drawing.Size(347, 40);
 			// 
 			// ruleLabel
 			// 
@@ -146,13 +146,11 @@ namespace kbdconfig
 			// 
 			// rulesBox
 			// 
-			this.rulesBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-			| System.Windows.Forms.AnchorStyles.Right)));
 			this.rulesBox.ContextMenu = this.ruleMenu;
 			this.rulesBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.rulesBox.Location = new System.Drawing.Point(109, 49);
 			this.rulesBox.Name = "rulesBox";
-			this.rulesBox.Size = new System.Drawing.Size(368, 41);
+			this.rulesBox.Size = new System.Drawing.Size(347, 41);
 			this.rulesBox.TabIndex = 1;
 			this.rulesBox.SelectedIndexChanged += new System.EventHandler(this.rulesBox_SelectedIndexChanged);
 			// 
@@ -165,11 +163,9 @@ namespace kbdconfig
 			// 
 			// ruleName
 			// 
-			this.ruleName.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-			| System.Windows.Forms.AnchorStyles.Right)));
 			this.ruleName.Location = new System.Drawing.Point(159, 96);
 			this.ruleName.Name = "ruleName";
-			this.ruleName.Size = new System.Drawing.Size(318, 41);
+			this.ruleName.Size = new System.Drawing.Size(297, 41);
 			this.ruleName.TabIndex = 2;
 			this.ruleName.TextChanged += new System.EventHandler(this.ruleName_TextChanged);
 			// 
@@ -178,17 +174,15 @@ namespace kbdconfig
 			this.matchType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.matchType.Location = new System.Drawing.Point(3, 143);
 			this.matchType.Name = "matchType";
-			this.matchType.Size = new System.Drawing.Size(200, 41);
+			this.matchType.Size = new System.Drawing.Size(190, 41);
 			this.matchType.TabIndex = 3;
 			this.matchType.SelectedIndexChanged += new System.EventHandler(this.matchType_SelectedIndexChanged);
 			// 
 			// windowText
 			// 
-			this.windowText.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-			| System.Windows.Forms.AnchorStyles.Right)));
-			this.windowText.Location = new System.Drawing.Point(209, 143);
+			this.windowText.Location = new System.Drawing.Point(199, 143);
 			this.windowText.Name = "windowText";
-			this.windowText.Size = new System.Drawing.Size(268, 41);
+			this.windowText.Size = new System.Drawing.Size(257, 41);
 			this.windowText.TabIndex = 4;
 			this.windowText.TextChanged += new System.EventHandler(this.windowText_TextChanged);
 			// 
@@ -201,12 +195,10 @@ namespace kbdconfig
 			// 
 			// keyMode
 			// 
-			this.keyMode.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-			| System.Windows.Forms.AnchorStyles.Right)));
 			this.keyMode.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.keyMode.Location = new System.Drawing.Point(159, 190);
 			this.keyMode.Name = "keyMode";
-			this.keyMode.Size = new System.Drawing.Size(318, 41);
+			this.keyMode.Size = new System.Drawing.Size(297, 41);
 			this.keyMode.TabIndex = 5;
 			this.keyMode.SelectedIndexChanged += new System.EventHandler(this.keyMode_SelectedIndexChanged);
 			// 
@@ -215,13 +207,13 @@ namespace kbdconfig
 			this.mappingPanel.Controls.Add(this.cbRepeatKey);
 			this.mappingPanel.Location = new System.Drawing.Point(0, 238);
 			this.mappingPanel.Name = "mappingPanel";
-			this.mappingPanel.Size = new System.Drawing.Size(480, 280);
+			this.mappingPanel.Size = new System.Drawing.Size(459, 280);
 			// 
 			// cbRepeatKey
 			// 
 			this.cbRepeatKey.Location = new System.Drawing.Point(3, 235);
 			this.cbRepeatKey.Name = "cbRepeatKey";
-			this.cbRepeatKey.Size = new System.Drawing.Size(466, 40);
+			this.cbRepeatKey.Size = new System.Drawing.Size(453, 40);
 			this.cbRepeatKey.TabIndex = 6;
 			this.cbRepeatKey.Text = "Repeat key while held";
 			this.cbRepeatKey.CheckStateChanged += new System.EventHandler(this.cbRepeatKey_CheckStateChanged);
@@ -238,7 +230,7 @@ namespace kbdconfig
 			this.actionsPanel.Controls.Add(this.eventLabel);
 			this.actionsPanel.Location = new System.Drawing.Point(0, 238);
 			this.actionsPanel.Name = "actionsPanel";
-			this.actionsPanel.Size = new System.Drawing.Size(480, 550);
+			this.actionsPanel.Size = new System.Drawing.Size(459, 550);
 			// 
 			// eventLabel
 			// 
@@ -249,12 +241,10 @@ namespace kbdconfig
 			// 
 			// eventBox
 			// 
-			this.eventBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-			| System.Windows.Forms.AnchorStyles.Right)));
 			this.eventBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.eventBox.Location = new System.Drawing.Point(159, 0);
 			this.eventBox.Name = "eventBox";
-			this.eventBox.Size = new System.Drawing.Size(318, 41);
+			this.eventBox.Size = new System.Drawing.Size(297, 41);
 			this.eventBox.TabIndex = 7;
 			this.eventBox.SelectedIndexChanged += new System.EventHandler(this.eventBox_SelectedIndexChanged);
 			// 
@@ -262,17 +252,15 @@ namespace kbdconfig
 			// 
 			this.actionsLabel.Location = new System.Drawing.Point(3, 47);
 			this.actionsLabel.Name = "actionsLabel";
-			this.actionsLabel.Size = new System.Drawing.Size(474, 40);
+			this.actionsLabel.Size = new System.Drawing.Size(453, 40);
 			this.actionsLabel.Text = "Actions:";
 			// 
 			// actionsList
 			// 
-			this.actionsList.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-			| System.Windows.Forms.AnchorStyles.Right)));
 			this.actionsList.ContextMenu = this.actionMenu;
 			this.actionsList.Location = new System.Drawing.Point(3, 90);
 			this.actionsList.Name = "actionsList";
-			this.actionsList.Size = new System.Drawing.Size(474, 120);
+			this.actionsList.Size = new System.Drawing.Size(453, 120);
 			this.actionsList.TabIndex = 8;
 			this.actionsList.SelectedIndexChanged += new System.EventHandler(this.actionsList_SelectedIndexChanged);
 			// 
@@ -285,29 +273,25 @@ namespace kbdconfig
 			// 
 			// actionType
 			// 
-			this.actionType.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-			| System.Windows.Forms.AnchorStyles.Right)));
 			this.actionType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.actionType.Location = new System.Drawing.Point(159, 215);
 			this.actionType.Name = "actionType";
-			this.actionType.Size = new System.Drawing.Size(318, 41);
+			this.actionType.Size = new System.Drawing.Size(297, 41);
 			this.actionType.TabIndex = 9;
 			this.actionType.SelectedIndexChanged += new System.EventHandler(this.actionType_SelectedIndexChanged);
 			// 
 			// actionHost
 			// 
-			this.actionHost.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-			| System.Windows.Forms.AnchorStyles.Right)));
 			this.actionHost.Location = new System.Drawing.Point(3, 262);
 			this.actionHost.Name = "actionHost";
-			this.actionHost.Size = new System.Drawing.Size(474, 240);
+			this.actionHost.Size = new System.Drawing.Size(453, 240);
 			this.actionHost.TabIndex = 10;
 			// 
 			// cbRepeatActions
 			// 
 			this.cbRepeatActions.Location = new System.Drawing.Point(3, 505);
 			this.cbRepeatActions.Name = "cbRepeatActions";
-			this.cbRepeatActions.Size = new System.Drawing.Size(474, 40);
+			this.cbRepeatActions.Size = new System.Drawing.Size(453, 40);
 			this.cbRepeatActions.TabIndex = 11;
 			this.cbRepeatActions.Text = "Repeat actions while key is held";
 			this.cbRepeatActions.CheckStateChanged += new System.EventHandler(this.cbRepeatActions_CheckStateChanged);

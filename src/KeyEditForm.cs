@@ -94,7 +94,7 @@ namespace kbdconfig
 				mappingControl.Dispose();
 			}
 			mappingControl = new EmulateKeyPressActionControl(rule.KeyMapping.Action);
-			mappingControl.Location = new System.Drawing.Point(3, 0);
+			mappingControl.Dock = DockStyle.Top;
 			mappingPanel.Controls.Add(mappingControl);
 
 			updating = false;
@@ -283,7 +283,10 @@ namespace kbdconfig
 			}
 
 			if (actionControl != null)
+			{
+				actionControl.Dock = DockStyle.Top;
 				actionHost.Controls.Add(actionControl);
+			}
 		}
 
 		/// <summary>

@@ -6,6 +6,7 @@
  * Settings, read from the environment:
  *   KBDSTUB_DRIVER=off        the driver is not running: FindWindow does not find its window
  *   KBDSTUB_KEYS=65,66        key codes pressed, one per learning mode, in this order
+ *   KBDSTUB_KEY_DELAY=5000    milliseconds from the start of learning mode to the key press
  *   KBDSTUB_FOREGROUND_CLASS, KBDSTUB_FOREGROUND_TEXT, KBDSTUB_FOREGROUND_PID
  *                             another program's window put in front (class, text, owning process)
  * The driver's FN and Shift codes and the key names come from keyboard.txt beside this library.
@@ -15,6 +16,7 @@
 #include <dirent.h>
 #include <dlfcn.h>
 #include <libgen.h>
+#include <pthread.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -186,22 +188,34 @@ static void send_key_names(void *wnd)
 	munmap(cds, size);
 }
 
-static int keys_used;
-
-/* The device's keyboard presses the next listed key, down then up, to the learning window. */
+/* The device's keyboard presses the next listed key, down then up, to the learning window; the
+ * list keeps the keys not yet pressed. */
 static void press_next_key(void *wnd)
 {
-	const char *keys = getenv("KBDSTUB_KEYS");
-	int i, code;
-	for (i = 0; keys && *keys && i < keys_used; i++) {
-		keys = strchr(keys, ',');
-		keys = keys ? keys + 1 : NULL;
-	}
+	const char *keys = getenv("KBDSTUB_KEYS"), *rest;
+	int code;
 	if (!keys || !*keys) return;
-	keys_used++;
 	code = atoi(keys);
+	rest = strchr(keys, ',');
+	setenv("KBDSTUB_KEYS", rest ? rest + 1 : "", 1);
 	SendMessage(wnd, message_id("_KEY_EVENT_MESSAGE_"), 1, code);
 	SendMessage(wnd, message_id("_KEY_EVENT_MESSAGE_"), 2, code);
+}
+
+/* Each change of learning mode ends the wait of a press not yet made. */
+static volatile int learning_mode;
+
+struct learning { void *wnd; int mode; };
+
+/* As on the device, the key comes while the learning window waits, from another thread. */
+static void *press_later(void *arg)
+{
+	struct learning *l = arg;
+	const char *delay = getenv("KBDSTUB_KEY_DELAY");
+	usleep((delay ? atoi(delay) : 5000) * 1000);
+	if (l->mode == learning_mode) press_next_key(l->wnd);
+	free(l);
+	return NULL;
 }
 
 static intptr_t driver_proc(void *wnd, uint32_t msg, uint32_t wParam, int32_t lParam)
@@ -210,7 +224,17 @@ static intptr_t driver_proc(void *wnd, uint32_t msg, uint32_t wParam, int32_t lP
 	if (msg == message_id("_KBD_CNTRL_GET_FN_KEY_CODE_")) return fn_code;
 	if (msg == message_id("_KBD_CNTRL_GET_SHIFT_KEY_CODE_")) return shift_code;
 	if (msg == message_id("_KBD_CNTRL_REQUEST_KEY_NAMES_")) send_key_names((void *)(intptr_t)lParam);
-	if (msg == message_id("_KEY_LEARNING_MODE_MESSAGE_") && wParam == 1) press_next_key((void *)(intptr_t)lParam);
+	if (msg == message_id("_KEY_LEARNING_MODE_MESSAGE_")) {
+		learning_mode++;
+		if (wParam == 1) {
+			pthread_t thread;
+			struct learning *l = malloc(sizeof(*l));
+			l->wnd = (void *)(intptr_t)lParam;
+			l->mode = learning_mode;
+			if (pthread_create(&thread, NULL, press_later, l) == 0) pthread_detach(thread);
+			else free(l);
+		}
+	}
 	if (msg == message_id("_KBD_CNTRL_SETTINGS_CHANGED_MESSAGE_"))
 		fprintf(stderr, "keyboard driver: settings changed, rereading them\n");
 	return 0;
