@@ -1371,7 +1371,7 @@ namespace kbdconfig
                     }
 
                     // The "*" rule must exist and come first, the same as in the registry load. It
-                    // is added when absent and swapped to index 0 when it sits elsewhere. The
+                    // is added first when absent and swapped to index 0 when it sits elsewhere. The
                     // order of the other rules changes only by that swap.
                     int idx = -1;
                     for (int n = 0; n < kd.Windows.Count; n ++)
@@ -1382,7 +1382,7 @@ namespace kbdconfig
                         }
 
                     if (idx == -1)
-                        kd.Windows.Add(new WindowKeyDefinition("*"));
+                        kd.Windows.Insert(0, new WindowKeyDefinition("*"));
                     else if (idx != 0)
                     {
                         WindowKeyDefinition tmpWnd = kd.Windows[0];
