@@ -25,16 +25,6 @@ namespace kbdconfig.Tests
             Directory.Delete(folder, true);
         }
 
-        /// <summary>Types the name into the file dialog and presses OK.</summary>
-        static Action<Form> Choose(string name)
-        {
-            return f =>
-            {
-                Ui.Get<TextBox>(f, "fileName").Text = name;
-                Ui.Click(f, "btnOK_Click");
-            };
-        }
-
         static MainForm FormWithSampleKeys()
         {
             MainForm form = Ui.StartMainForm();
@@ -56,7 +46,7 @@ namespace kbdconfig.Tests
             List<string> messages = Ui.Answer(() => Ui.Click(form, "btnSave_Click"), f =>
             {
                 shownName = Ui.Get<TextBox>(f, "fileName").Text;
-                Choose(Path.Combine(folder, "config"))(f);
+                Ui.Choose(Path.Combine(folder, "config"))(f);
             }, Ui.OK);
             Assert.Equal("KeyboardConfig.xml", shownName);
             Assert.Equal(new[] { Localization.GetString("Msg_ConfigSaveSuccess") }, messages);
@@ -65,7 +55,7 @@ namespace kbdconfig.Tests
 
             Ui.Answer(() => Ui.Click(form, "removeAll_Click"), Ui.Yes);
             Ui.Get<Settings>(form, "settings").WindowClassExceptions.Clear();
-            messages = Ui.Answer(() => Ui.Click(form, "btnLoad_Click"), Choose(file), Ui.OK);
+            messages = Ui.Answer(() => Ui.Click(form, "btnLoad_Click"), Ui.Choose(file), Ui.OK);
             Assert.Equal(new[] { Localization.GetString("Msg_ConfigLoadSuccess") }, messages);
 
             List<KeyData> expected = MainFormTests.SampleKeys(), loaded = Ui.Keys(form);
@@ -126,7 +116,7 @@ namespace kbdconfig.Tests
         static List<string> Load(MainForm form, string file, string text)
         {
             File.WriteAllText(file, text);
-            return Ui.Answer(() => Ui.Click(form, "btnLoad_Click"), Choose(file), Ui.OK);
+            return Ui.Answer(() => Ui.Click(form, "btnLoad_Click"), Ui.Choose(file), Ui.OK);
         }
 
         [Fact]
@@ -201,7 +191,7 @@ namespace kbdconfig.Tests
         {
             SelectFileDlg dlg = new SelectFileDlg();
             dlg.DefaultExt = ".xml";
-            Ui.Answer(() => dlg.ShowDialog(), Choose(Path.Combine(folder, "config")));
+            Ui.Answer(() => dlg.ShowDialog(), Ui.Choose(Path.Combine(folder, "config")));
             Assert.Equal(Path.Combine(folder, "config"), dlg.Path);
         }
     }

@@ -162,18 +162,12 @@ namespace kbdconfig.Tests
             form.Close();
         }
 
-        static void Learn(string keys)
-        {
-            Environment.SetEnvironmentVariable("KBDSTUB_KEY_DELAY", "300");
-            Environment.SetEnvironmentVariable("KBDSTUB_KEYS", keys);
-        }
-
         [Fact]
         public void AddKeyLearnsKeyAndModifierThenTheEditorsOkAddsTheRow()
         {
             Ui.ClearRegistry();
             MainForm form = Ui.StartMainForm();
-            Learn("66");
+            Ui.Learn("66");
             Ui.Answer(() => Ui.Click(form, "addKey_Click"),
                 learn => Ui.Get<ComboBox>(learn, "cbModifier").SelectedIndex = 2,
                 Ui.Handler("btnOK_Click"));
@@ -198,7 +192,7 @@ namespace kbdconfig.Tests
             Ui.Keys(form).Add(existing);
             Ui.Call(form, "FillList");
 
-            Learn("66,66");
+            Ui.Learn("66,66");
             Ui.Answer(() => Ui.Click(form, "addKey_Click"), f => { }, Ui.Handler("btnCancel_Click"));
             Assert.Same(existing, Assert.Single(Ui.Keys(form)));
 
@@ -221,7 +215,7 @@ namespace kbdconfig.Tests
         {
             Ui.ClearRegistry();
             MainForm form = Ui.StartMainForm();
-            Learn("");
+            Ui.Learn("");
             Ui.Answer(() => Ui.Click(form, "addKey_Click"), Ui.Handler("button1_Click"));
             Assert.Empty(Ui.Keys(form));
             form.Close();

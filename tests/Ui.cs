@@ -17,11 +17,6 @@ namespace kbdconfig.Tests
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
-        static Ui()
-        {
-            ActionInfo.InitActionNames();
-        }
-
         public static T Get<T>(object obj, string name)
         {
             for (Type t = obj.GetType(); t != null; t = t.BaseType)
@@ -99,6 +94,42 @@ namespace kbdconfig.Tests
             return f => Click(f, handler);
         }
 
+        /// <summary>Types the name into the file dialog and presses OK.</summary>
+        public static Action<Form> Choose(string name)
+        {
+            return f =>
+            {
+                Get<TextBox>(f, "fileName").Text = name;
+                Click(f, "btnOK_Click");
+            };
+        }
+
+        /// <summary>
+        /// Catch in the window selection, once its polling has seen the window in front.
+        /// </summary>
+        public static readonly Action<Form> Catch = f =>
+        {
+            System.Threading.Thread.Sleep(300);
+            Click(f, "btnCatch_Click");
+        };
+
+        /// <summary>
+        /// Puts another program's window in front, as the device stand-in reads it.
+        /// </summary>
+        public static void Foreground(string className, string text, int processId)
+        {
+            Environment.SetEnvironmentVariable("KBDSTUB_FOREGROUND_CLASS", className);
+            Environment.SetEnvironmentVariable("KBDSTUB_FOREGROUND_TEXT", text);
+            Environment.SetEnvironmentVariable("KBDSTUB_FOREGROUND_PID", className == null ? null : processId.ToString());
+        }
+
+        /// <summary>The keys the device's keyboard presses when a key is learned.</summary>
+        public static void Learn(string keys)
+        {
+            Environment.SetEnvironmentVariable("KBDSTUB_KEY_DELAY", "300");
+            Environment.SetEnvironmentVariable("KBDSTUB_KEYS", keys);
+        }
+
         public static readonly Action<Form> Yes = Press(DialogResult.Yes);
         public static readonly Action<Form> No = Press(DialogResult.No);
         public static readonly Action<Form> OK = Press(DialogResult.OK);
@@ -108,6 +139,7 @@ namespace kbdconfig.Tests
         /// </summary>
         public static MainForm StartMainForm()
         {
+            ActionInfo.InitActionNames();
             MainForm form = new MainForm();
             form.Show();
             return form;
