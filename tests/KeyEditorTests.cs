@@ -10,8 +10,8 @@ namespace kbdconfig.Tests
     {
         public KeyEditorTests()
         {
-            // As the program does at its start.
-            ActionInfo.InitActionNames();
+            // The program starts with the action names and the driver's key names.
+            Ui.StartMainForm().Close();
         }
 
         static T Control<T>(object owner, string name) where T : Control
