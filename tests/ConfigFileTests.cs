@@ -17,7 +17,6 @@ namespace kbdconfig.Tests
         public ConfigFileTests()
         {
             Directory.CreateDirectory(folder);
-            Ui.ClearRegistry();
         }
 
         public void Dispose()
@@ -27,14 +26,12 @@ namespace kbdconfig.Tests
 
         static MainForm FormWithSampleKeys()
         {
-            MainForm form = Ui.StartMainForm();
-            Ui.Keys(form).AddRange(MainFormTests.SampleKeys());
+            MainForm form = MainFormTests.StartWithSampleKeys();
             Settings settings = Ui.Get<Settings>(form, "settings");
             settings.KeyPressTimeout = 900;
             settings.VibrateOnAction = true;
             settings.WindowClassExceptions.Add("Desktop");
             settings.ProcessExceptions.Add("tmail.exe");
-            Ui.Call(form, "FillList");
             return form;
         }
 

@@ -84,6 +84,16 @@ namespace kbdconfig.Tests
             return new List<KeyData> { shiftA, fnB };
         }
 
+        /// <summary>The main window listing the sample keys, over an empty registry.</summary>
+        internal static MainForm StartWithSampleKeys()
+        {
+            Ui.ClearRegistry();
+            MainForm form = Ui.StartMainForm();
+            Ui.Keys(form).AddRange(SampleKeys());
+            Ui.Call(form, "FillList");
+            return form;
+        }
+
         static void SetSampleSettings(Settings settings)
         {
             settings.KeyPressTimeout = 800;
@@ -242,10 +252,7 @@ namespace kbdconfig.Tests
         [Fact]
         public void EditKeyReplacesTheRowOnOkAndLeavesItOnCancel()
         {
-            Ui.ClearRegistry();
-            MainForm form = Ui.StartMainForm();
-            Ui.Keys(form).AddRange(SampleKeys());
-            Ui.Call(form, "FillList");
+            MainForm form = StartWithSampleKeys();
             ListView list = Ui.KeysList(form);
             list.Items[0].Selected = true;
             KeyData before = Ui.Keys(form)[0];
@@ -276,10 +283,7 @@ namespace kbdconfig.Tests
         [Fact]
         public void RemoveKeyAndRemoveAllAskFirst()
         {
-            Ui.ClearRegistry();
-            MainForm form = Ui.StartMainForm();
-            Ui.Keys(form).AddRange(SampleKeys());
-            Ui.Call(form, "FillList");
+            MainForm form = StartWithSampleKeys();
             ListView list = Ui.KeysList(form);
 
             list.Items[0].Selected = true;
@@ -302,10 +306,7 @@ namespace kbdconfig.Tests
         [Fact]
         public void CheckBoxTurnsTheKeyOnAndOff()
         {
-            Ui.ClearRegistry();
-            MainForm form = Ui.StartMainForm();
-            Ui.Keys(form).AddRange(SampleKeys());
-            Ui.Call(form, "FillList");
+            MainForm form = StartWithSampleKeys();
             ListViewItem row = Ui.KeysList(form).Items[0];
             row.Checked = false;
             Assert.False(Ui.Keys(form)[0].Active);
