@@ -151,6 +151,8 @@ namespace kbdconfig.Tests
                             keybd.SetValue("StylusOutStatus", 1);
                             Thread.Sleep(300);
                             keybd.SetValue("StylusOutStatus", 0);
+                            Thread.Sleep(300);
+                            keybd.DeleteValue("StylusOutStatus", false);
                         }
                     }).Start();
                 });
