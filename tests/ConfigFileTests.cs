@@ -55,14 +55,8 @@ namespace kbdconfig.Tests
             messages = Ui.Answer(() => Ui.Click(form, "btnLoad_Click"), Ui.Choose(file), Ui.OK);
             Assert.Equal(new[] { Localization.GetString("Msg_ConfigLoadSuccess") }, messages);
 
-            List<KeyData> expected = MainFormTests.SampleKeys(), loaded = Ui.Keys(form);
-            Assert.Equal(expected.Count, loaded.Count);
-            for (int k = 0; k < expected.Count; k++)
-            {
-                Assert.Equal(expected[k].Name, loaded[k].Name);
-                Assert.Equal(expected[k].Active, loaded[k].Active);
-                Assert.Equal(expected[k].Windows.Select(Describe), loaded[k].Windows.Select(Describe));
-            }
+            Assert.Equal(MainFormTests.SampleKeys().Select(k => k.Name), Ui.Keys(form).Select(k => k.Name));
+            MainFormTests.AssertSameKeys(MainFormTests.SampleKeys(), Ui.Keys(form));
             Assert.Equal(2, Ui.KeysList(form).Items.Count);
             Settings settings = Ui.Get<Settings>(form, "settings");
             Assert.Equal(900, settings.KeyPressTimeout);
@@ -70,25 +64,6 @@ namespace kbdconfig.Tests
             Assert.Equal(new[] { "Desktop" }, settings.WindowClassExceptions);
             Assert.Equal(new[] { "tmail.exe" }, settings.ProcessExceptions);
             form.Close();
-        }
-
-        static string Describe(WindowKeyDefinition w)
-        {
-            List<string> parts = new List<string> { w.Name, w.Text, w.MatchType.ToString(), w.ProcessKey.ToString(), w.KeyMode.ToString(), w.KeyMapping.Repeat.ToString() };
-            Dictionary<string, string> values = new Dictionary<string, string>();
-            w.KeyMapping.Action.Save(values);
-            parts.AddRange(values.OrderBy(p => p.Key).Select(p => p.Key + "=" + p.Value));
-            foreach (ActionsSequence seq in w.Events)
-            {
-                parts.Add(seq.Repeat.ToString());
-                foreach (ActionInfo act in seq.Sequence)
-                {
-                    values.Clear();
-                    act.Save(values);
-                    parts.AddRange(values.OrderBy(p => p.Key).Select(p => p.Key + "=" + p.Value));
-                }
-            }
-            return string.Join(";", parts);
         }
 
         [Fact]

@@ -17,7 +17,7 @@ namespace kbdconfig.Tests
             return string.Join(";", values.OrderBy(p => p.Key).Select(p => p.Key + "=" + p.Value));
         }
 
-        static void AssertSameKeys(List<KeyData> expected, List<KeyData> actual)
+        internal static void AssertSameKeys(List<KeyData> expected, List<KeyData> actual)
         {
             Assert.Equal(expected.Count, actual.Count);
             for (int k = 0; k < expected.Count; k++)
