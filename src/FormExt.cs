@@ -49,8 +49,9 @@ namespace kbdconfig
 		{
 			base.OnClosing(e);
 			
-			// Zero means OnLoad never hooked the window, so nothing is restored.
-			if(this.originalWndProc != IntPtr.Zero)
+			// Zero means OnLoad never hooked the window, so nothing is restored. A cancelled close
+			// leaves the window open, so it stays hooked.
+			if(!e.Cancel && this.originalWndProc != IntPtr.Zero)
 			{
 				WinSDK.SetWindowLong(this.Handle, GWL_WNDPROC, this.originalWndProc);
 			}

@@ -118,6 +118,7 @@ namespace kbdconfig
 			e.Graphics.DrawRectangle(pen, 0, 0, this.Width - 2, this.Height - 2);
 			e.Graphics.DrawRectangle(pen, 1, 1, this.Width - 4, this.Height - 4);
 			e.Graphics.DrawRectangle(pen, 2, 2, this.Width - 6, this.Height - 6);
+			pen.Dispose();
 		}
 
 		private void KeyLearnForm_Load(object sender, EventArgs e)

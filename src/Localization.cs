@@ -24,9 +24,10 @@ namespace kbdconfig
             // every key falls back to resources.
             strings.Clear();
 
+            StreamReader rd = null;
             try
             {
-                StreamReader rd = new StreamReader(path);
+                rd = new StreamReader(path);
                 while (!rd.EndOfStream) 
                 {
                     string line = rd.ReadLine();
@@ -44,16 +45,20 @@ namespace kbdconfig
 							value = value.Replace("\\n", "\n");
 							value = value.Replace("\\t", "\t");
                             // Keys are stored lower-cased so lookups ignore case. A repeated key
-                            // makes Add throw, which ends loading and drops the rest of the file.
-                            strings.Add(key.ToLower(), value);
+                            // takes the later value.
+                            strings[key.ToLower()] = value;
                         }
                     }
                 }
-                rd.Close();
             }
             catch (Exception)
             {
                 // do nothing
+            }
+            finally
+            {
+                if (rd != null)
+                    rd.Close();
             }
         }
 

@@ -316,14 +316,14 @@ namespace kbdconfig
         {
             if( updateSettingsMsg != 0 )
             {
-                SaveSettings();
+                bool saved = SaveSettings();
 
                 IntPtr wnd = WinSDK.FindWindow(WinSDK.KbdCntrlWndClass, null);
-                // With no driver window the save still happens and success is still shown. The
+                // With no driver window the save still happens and its outcome is still shown. The
                 // driver only picks up the change when it next reads the registry.
                 if( wnd != IntPtr.Zero )
                     WinSDK.SendMessage(wnd, updateSettingsMsg, 0, 0);
-                MessageBox.Show(Localization.GetString("Msg_ConfigUpdateSuccess"), Localization.GetString("MainForm_Title"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                MessageBox.Show(Localization.GetString(saved ? "Msg_ConfigUpdateSuccess" : "Msg_ConfigUpdateError"), Localization.GetString("MainForm_Title"), MessageBoxButtons.OK, saved ? MessageBoxIcon.Asterisk : MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
             }
         }
 
@@ -440,6 +440,7 @@ namespace kbdconfig
                     existingItem.Selected = true;
                     existingItem.Focused = true;
                 }
+                dlg.Dispose();
                 WinSDK.SetForegroundWindow(this.Handle);
             }
         }
@@ -468,6 +469,7 @@ namespace kbdconfig
                 keyDataList[existingItem.Index] = kd;
                 UpdateItem(existingItem);
             }
+            dlg.Dispose();
             WinSDK.SetForegroundWindow(this.Handle);
         }
 
@@ -635,9 +637,10 @@ namespace kbdconfig
                                     }
                                     foreach( string strRuleKey in arrRuleKeys )
                                     {
+                                        Microsoft.Win32.RegistryKey rulekey = null;
                                         try
                                         {
-                                            Microsoft.Win32.RegistryKey rulekey = keyKey.OpenSubKey(strRuleKey);
+                                            rulekey = keyKey.OpenSubKey(strRuleKey);
                                             WindowKeyDefinition wnd = new WindowKeyDefinition(strRuleKey);
                                             wnd.Text = (String)rulekey.GetValue("WindowText");
                                             // A missing MatchType value fails the unboxing cast,
@@ -737,10 +740,14 @@ namespace kbdconfig
                                             }
 
                                             kd.Windows.Add(wnd);
-                                            rulekey.Close();
                                         }
                                         catch( Exception e )
                                         {
+                                        }
+                                        finally
+                                        {
+                                            if( rulekey != null )
+                                                rulekey.Close();
                                         }
                                     }
                                     keyDataList.Add(kd);
@@ -872,15 +879,17 @@ namespace kbdconfig
         /// <summary>
         /// The whole tree is deleted first so that keys, rules and exceptions removed in the UI do
         /// not linger. The catch covers the first save, when the tree is absent. If the later
-        /// writes fail, the old configuration is already gone.
+        /// writes fail, the old configuration is already gone. Returns false when any write
+        /// failed.
         /// </summary>
-        private void SaveSettings()
+        private bool SaveSettings()
         {
+            bool saved = true;
             try 
             {
                 // The path is under HKEY_LOCAL_MACHINE, so writing here needs rights to that hive.
-                // Failures are swallowed at every level, which means a partial save shows no
-                // error.
+                // A failure at any level skips that part, goes on with the rest and makes the
+                // result false.
                 Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree("Software\\KeyboardConfig");
             }
             catch( Exception e )
@@ -913,6 +922,7 @@ namespace kbdconfig
                     }
                     catch( Exception exc )
                     { 
+                        saved = false;
                     }
                     finally
                     {
@@ -932,6 +942,7 @@ namespace kbdconfig
                     }
                     catch( Exception exc )
                     { 
+                        saved = false;
                     }
                     finally
                     {
@@ -951,6 +962,7 @@ namespace kbdconfig
                     }
                     catch( Exception exc )
                     { 
+                        saved = false;
                     }
                     finally
                     {
@@ -1009,6 +1021,7 @@ namespace kbdconfig
                                             }
                                             catch( Exception e )
                                             {
+                                                saved = false;
                                             }
                                             finally
                                             {
@@ -1046,6 +1059,7 @@ namespace kbdconfig
                                                         }
                                                         catch( Exception e )
                                                         {
+                                                            saved = false;
                                                         }
                                                         finally
                                                         {
@@ -1056,6 +1070,7 @@ namespace kbdconfig
                                                 }
                                                 catch( Exception e )
                                                 {
+                                                    saved = false;
                                                 }
                                                 finally
                                                 {
@@ -1066,6 +1081,7 @@ namespace kbdconfig
                                         }
                                         catch( Exception e )
                                         {
+                                            saved = false;
                                         }
                                         finally
                                         {
@@ -1077,6 +1093,7 @@ namespace kbdconfig
                             } 
                             catch( Exception e )
                             {
+                                saved = false;
                             }
                             finally
                             {
@@ -1087,6 +1104,7 @@ namespace kbdconfig
                     }
                     catch( Exception e )
                     {
+                        saved = false;
                     }
                     finally
                     {
@@ -1097,12 +1115,14 @@ namespace kbdconfig
             } 
             catch( Exception e )
             {
+                saved = false;
             }
             finally 
             {
                 if( key != null )
                     key.Close();
             }
+            return saved;
         }
 
         private void SaveAction(ActionInfo act, Microsoft.Win32.RegistryKey actKey, bool saveType)

@@ -46,8 +46,8 @@ namespace kbdconfig
 		}
 
 		/// <summary>
-		/// The fields are checked and saved one at a time, so a bad double-click value stops the
-		/// dialog after the long-press value is already stored.
+		/// Both values are checked before either is stored, so a bad double-click value stops the
+		/// dialog with the settings unchanged.
 		/// </summary>
 		private void btnOK_Click(object sender, EventArgs e)
 		{
@@ -68,7 +68,7 @@ namespace kbdconfig
 				MessageBox.Show(Localization.GetString("Msg_SettingsLongPressDuration"), Localization.GetString("Settings_Title"));
 				return;
 			}
-			settings.KeyPressTimeout = val;
+			int keyPressValue = val;
 
 
 			val = -1;
@@ -88,6 +88,7 @@ namespace kbdconfig
 				return;
 			}
 
+			settings.KeyPressTimeout = keyPressValue;
 			settings.DoubleClickTimeout = val;
 			
 			settings.VibrateOnKeyPress = cbVibrateOnKeyPress.Checked;

@@ -116,6 +116,7 @@ namespace kbdconfig
         internal static string Msg_ConfigLoadSuccess { get { return ResourceManager.GetString("Msg_ConfigLoadSuccess", resourceCulture); } }
         internal static string Msg_ConfigSaveError { get { return ResourceManager.GetString("Msg_ConfigSaveError", resourceCulture); } }
         internal static string Msg_ConfigSaveSuccess { get { return ResourceManager.GetString("Msg_ConfigSaveSuccess", resourceCulture); } }
+        internal static string Msg_ConfigUpdateError { get { return ResourceManager.GetString("Msg_ConfigUpdateError", resourceCulture); } }
         internal static string Msg_ConfigUpdateSuccess { get { return ResourceManager.GetString("Msg_ConfigUpdateSuccess", resourceCulture); } }
         internal static string Msg_ConfigVersionMistmatch { get { return ResourceManager.GetString("Msg_ConfigVersionMistmatch", resourceCulture); } }
         internal static string Msg_Device { get { return ResourceManager.GetString("Msg_Device", resourceCulture); } }

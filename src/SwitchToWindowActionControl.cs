@@ -51,6 +51,7 @@ namespace kbdconfig
                 windowClass.Text = window.ClassName;
                 windowText.Text = window.WindowText;
             }
+            window.Dispose();
             BringFormToFront();
         }
         #endregion

@@ -134,6 +134,7 @@ namespace kbdconfig
 				}
 				item.Selected = item.Focused = true;
 			}
+			wsf.Dispose();
 
 			// Brings this form back to the front after the selection dialog closes.
 			WinSDK.SetForegroundWindow(this.Handle);

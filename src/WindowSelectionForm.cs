@@ -137,6 +137,7 @@ namespace kbdconfig
 			e.Graphics.DrawRectangle(pen, 0, 0, this.Width - 2, this.Height - 2);
 			e.Graphics.DrawRectangle(pen, 1, 1, this.Width - 4, this.Height - 4);
 			e.Graphics.DrawRectangle(pen, 2, 2, this.Width - 6, this.Height - 6);
+			pen.Dispose();
 		}
 
 		private void WindowSelectionForm_Load(object sender, EventArgs e)
@@ -177,14 +178,15 @@ namespace kbdconfig
 		{
 			stylusThread = null;
 
-			IntPtr foregroundWnd = WinSDK.GetForegroundWindow();
-			className = WinSDK.GetClassName(foregroundWnd);
-			text = WinSDK.GetWindowText(foregroundWnd);
+			// The polling is stopped before the window in front is taken, and Catch then reads
+			// its class, text and process name.
+			wndThread.Abort();
+			wndThread.Join();
+			lastForeground = WinSDK.GetForegroundWindow();
 
 			WinSDK.SetForegroundWindow(this.Handle);
 
-			DialogResult = DialogResult.OK;
-			Close();
+			btnCatch_Click(this, EventArgs.Empty);
 		}
 
 		/// <summary>

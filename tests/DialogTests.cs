@@ -137,7 +137,8 @@ namespace kbdconfig.Tests
         [Fact]
         public void StylusOutAndInPicksTheWindowInFront()
         {
-            Ui.Foreground("Calculator", "Calc", 1);
+            System.Diagnostics.Process sleeper = System.Diagnostics.Process.Start("sleep", "30");
+            Ui.Foreground("Calculator", "Calc", sleeper.Id);
             try
             {
                 WindowSelectionForm wsf = new WindowSelectionForm();
@@ -159,10 +160,12 @@ namespace kbdconfig.Tests
                 Assert.Equal(DialogResult.OK, result);
                 Assert.Equal("Calculator", wsf.ClassName);
                 Assert.Equal("Calc", wsf.WindowText);
+                Assert.Equal("sleep", wsf.ProcessName);
             }
             finally
             {
                 Ui.Foreground(null, null, 0);
+                sleeper.Kill();
             }
         }
 

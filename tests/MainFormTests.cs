@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -151,6 +153,20 @@ namespace kbdconfig.Tests
             Assert.Equal(new[] { "FN + B [66]", "Shift + A [65]" }, rows.Select(i => i.Text));
             Assert.Equal(new[] { "2", "2" }, rows.Select(i => i.SubItems[1].Text));
             Assert.Equal(new[] { false, true }, rows.Select(i => i.Checked));
+            form.Close();
+        }
+
+        [Fact]
+        public void AMainWindowThatStaysOpenOnCloseStillTakesTheDriversKeyNames()
+        {
+            MainForm form = Ui.StartMainForm();
+            CancelEventHandler stayOpen = (s, e) => e.Cancel = true;
+            form.Closing += stayOpen;
+            form.Close();
+            KeyData.KeyNames.Clear();
+            WinSDK.PostMessage(WinSDK.FindWindow(WinSDK.KbdCntrlWndClass, null), WinSDK.RegisterWindowMessage("_KBD_CNTRL_REQUEST_KEY_NAMES_"), 0, form.Handle.ToInt32());
+            Assert.NotEmpty(KeyData.KeyNames);
+            form.Closing -= stayOpen;
             form.Close();
         }
 
@@ -327,6 +343,22 @@ namespace kbdconfig.Tests
 
             MainForm loaded = Ui.StartMainForm();
             AssertSameKeys(SampleKeys(), Ui.Keys(loaded));
+
+            // A file where the key's folder goes stops Mono's registry from writing it.
+            Ui.ClearRegistry();
+            string blocked = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", "software");
+            Directory.CreateDirectory(blocked);
+            blocked = Path.Combine(blocked, "keyboardconfig");
+            File.WriteAllText(blocked, "");
+            try
+            {
+                messages = Ui.Answer(() => Ui.Click(loaded, "updateConfig_Click"), Ui.OK);
+            }
+            finally
+            {
+                File.Delete(blocked);
+            }
+            Assert.Equal(new[] { Localization.GetString("Msg_ConfigUpdateError") }, messages);
             loaded.Close();
         }
 
