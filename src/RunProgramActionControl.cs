@@ -41,6 +41,7 @@ namespace kbdconfig
             {
                 programPath.Text = dlg.Path;
             }
+            dlg.Dispose();
             BringFormToFront();
         }
 
