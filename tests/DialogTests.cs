@@ -112,8 +112,11 @@ namespace kbdconfig.Tests
             }
         }
 
-        [Fact]
-        public void CatchNamesTheProcessOfTheWindowInFront()
+        /// <summary>
+        /// The selection dialog, answered as given, picks the window in front with its class,
+        /// text and process name.
+        /// </summary>
+        static void AssertPicksTheWindowInFront(Action<Form> answer)
         {
             System.Diagnostics.Process sleeper = System.Diagnostics.Process.Start("sleep", "30");
             Ui.Foreground("Calculator", "Calc", sleeper.Id);
@@ -121,7 +124,7 @@ namespace kbdconfig.Tests
             {
                 WindowSelectionForm wsf = new WindowSelectionForm();
                 DialogResult result = DialogResult.None;
-                Ui.Answer(() => result = wsf.ShowDialog(), Ui.Catch);
+                Ui.Answer(() => result = wsf.ShowDialog(), answer);
                 Assert.Equal(DialogResult.OK, result);
                 Assert.Equal("Calculator", wsf.ClassName);
                 Assert.Equal("Calc", wsf.WindowText);
@@ -135,38 +138,28 @@ namespace kbdconfig.Tests
         }
 
         [Fact]
+        public void CatchNamesTheProcessOfTheWindowInFront()
+        {
+            AssertPicksTheWindowInFront(Ui.Catch);
+        }
+
+        [Fact]
         public void StylusOutAndInPicksTheWindowInFront()
         {
-            System.Diagnostics.Process sleeper = System.Diagnostics.Process.Start("sleep", "30");
-            Ui.Foreground("Calculator", "Calc", sleeper.Id);
-            try
+            AssertPicksTheWindowInFront(f =>
             {
-                WindowSelectionForm wsf = new WindowSelectionForm();
-                DialogResult result = DialogResult.None;
-                Ui.Answer(() => result = wsf.ShowDialog(), f =>
+                new Thread(() =>
                 {
-                    new Thread(() =>
+                    using (RegistryKey keybd = Registry.CurrentUser.CreateSubKey(@"ControlPanel\Keybd"))
                     {
-                        using (RegistryKey keybd = Registry.CurrentUser.CreateSubKey(@"ControlPanel\Keybd"))
-                        {
-                            keybd.SetValue("StylusOutStatus", 1);
-                            Thread.Sleep(300);
-                            keybd.SetValue("StylusOutStatus", 0);
-                            Thread.Sleep(300);
-                            keybd.DeleteValue("StylusOutStatus", false);
-                        }
-                    }).Start();
-                });
-                Assert.Equal(DialogResult.OK, result);
-                Assert.Equal("Calculator", wsf.ClassName);
-                Assert.Equal("Calc", wsf.WindowText);
-                Assert.Equal("sleep", wsf.ProcessName);
-            }
-            finally
-            {
-                Ui.Foreground(null, null, 0);
-                sleeper.Kill();
-            }
+                        keybd.SetValue("StylusOutStatus", 1);
+                        Thread.Sleep(300);
+                        keybd.SetValue("StylusOutStatus", 0);
+                        Thread.Sleep(300);
+                        keybd.DeleteValue("StylusOutStatus", false);
+                    }
+                }).Start();
+            });
         }
 
         [Fact]
