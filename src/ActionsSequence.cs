@@ -12,7 +12,7 @@ namespace kbdconfig
         /// <summary>
         /// Default repeat period of 100, matching the KeyMapping default.
         /// </summary>
-        private int repeatIterval = 100;
+        private int repeatInterval = 100;
         private bool repeat = false;
 
         public List<ActionInfo> Sequence
@@ -22,8 +22,8 @@ namespace kbdconfig
 
         public int RepeatInterval
         {
-            get { return repeatIterval; }
-            set { repeatIterval = value; }
+            get { return repeatInterval; }
+            set { repeatInterval = value; }
         }
 
         public bool Repeat
@@ -38,7 +38,7 @@ namespace kbdconfig
         public ActionsSequence Copy()
         {
             ActionsSequence c = new ActionsSequence();
-            c.RepeatInterval = repeatIterval;
+            c.RepeatInterval = repeatInterval;
             c.Repeat = repeat;
             foreach (ActionInfo si in sequence)
             {

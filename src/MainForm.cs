@@ -625,7 +625,7 @@ namespace kbdconfig
                                     // creates new keys as active.
                                     kd.Active = RegGetBool(keyKey, "Active", false);
                                     string[] arrRuleKeys = keyKey.GetSubKeyNames();
-                                    // Search for an always exceute rule
+                                    // Search for an always execute rule
                                     int clmIdx = Array.IndexOf(arrRuleKeys, "*");
                                     if( clmIdx == -1 )
                                         kd.Windows.Add(new WindowKeyDefinition("*"));
