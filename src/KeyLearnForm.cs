@@ -107,7 +107,7 @@ namespace kbdconfig
 			this.Height -= delta;
 		}
 
-		private void button1_Click(object sender, EventArgs e)
+		private void btnCancel_Click(object sender, EventArgs e)
 		{
             this.DialogResult = DialogResult.Cancel;
 		}
@@ -199,7 +199,7 @@ namespace kbdconfig
 			// 
 			resources.ApplyResources(this.btnCancel, "btnCancel");
 			this.btnCancel.Name = "btnCancel";
-			this.btnCancel.Click += new EventHandler(this.button1_Click);
+			this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
 			// 
 			// modifierLabel
 			// 

@@ -162,7 +162,7 @@ namespace kbdconfig.Tests
             Assert.Equal("C [67]", Control<Label>(c, "selectedKey").Text);
 
             Ui.Learn("");
-            Ui.Answer(() => Ui.Click(c, "rbOther_Click"), Ui.Handler("button1_Click"));
+            Ui.Answer(() => Ui.Click(c, "rbOther_Click"), Ui.Handler("btnCancel_Click"));
             Assert.Equal(67, act.KeyCode);
             Assert.True(Control<RadioButton>(c, "rbOther").Checked);
 

@@ -242,7 +242,7 @@ namespace kbdconfig.Tests
             Ui.ClearRegistry();
             MainForm form = Ui.StartMainForm();
             Ui.Learn("");
-            Ui.Answer(() => Ui.Click(form, "addKey_Click"), Ui.Handler("button1_Click"));
+            Ui.Answer(() => Ui.Click(form, "addKey_Click"), Ui.Handler("btnCancel_Click"));
             Assert.Empty(Ui.Keys(form));
             form.Close();
         }
