@@ -66,7 +66,7 @@ namespace kbdconfig
         public bool ContainsKey(int code)
         {
             // Returns true only when a KeyInfo with this exact code is in the list.
-            return FindKeyInfo(code) == -1 ? false : true;
+            return FindKeyInfo(code) != -1;
         }
 
         private int FindKeyInfo(int code)

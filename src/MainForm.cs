@@ -1474,11 +1474,11 @@ namespace kbdconfig
                 catch (Exception)
                 {}
                 settings.WindowClassExceptions.Clear();
-                settings.WindowClassExceptions.AddRange((string[])classExceptions.ToArray());
+                settings.WindowClassExceptions.AddRange(classExceptions.ToArray());
                 settings.WindowTextExceptions.Clear();
-                settings.WindowTextExceptions.AddRange((string[])textExceptions.ToArray()); 
+                settings.WindowTextExceptions.AddRange(textExceptions.ToArray()); 
                 settings.ProcessExceptions.Clear();
-                settings.ProcessExceptions.AddRange((string[])procExceptions.ToArray()); 
+                settings.ProcessExceptions.AddRange(procExceptions.ToArray()); 
 
                 // The new settings take effect only in memory. Nothing reaches the registry or the
                 // driver until Update Config runs SaveSettings.
@@ -1719,8 +1719,7 @@ namespace kbdconfig
             if (message == WM_COPYDATA)
             {
                 // Lets get access to the copy data
-                WinSDK.COPYDATASTRUCT cds = new WinSDK.COPYDATASTRUCT();
-                cds = (WinSDK.COPYDATASTRUCT)Marshal.PtrToStructure(new IntPtr(lParam), typeof(WinSDK.COPYDATASTRUCT));
+                WinSDK.COPYDATASTRUCT cds = (WinSDK.COPYDATASTRUCT)Marshal.PtrToStructure(new IntPtr(lParam), typeof(WinSDK.COPYDATASTRUCT));
 
                 // Copy the data into a managed byte array
                 byte[] arrKeyNames = new byte[cds.cbData];

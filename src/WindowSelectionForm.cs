@@ -96,7 +96,7 @@ namespace kbdconfig
 				// name; if the snapshot cannot be created, processName keeps its earlier value
 				// while the result is still OK.
 				IntPtr procsHandle = WinSDK.CreateToolhelp32Snapshot(WinSDK.SnapshotFlags.Process | WinSDK.SnapshotFlags.NoHeaps, 0);
-				if (procsHandle.ToInt32() != -1)
+				if (procsHandle.ToInt32() != WinSDK.INVALID_HANDLE_VALUE)
 				{
 					WinSDK.PROCESSENTRY32 procEntry = new WinSDK.PROCESSENTRY32();
 					// The entry size must be set before Process32First, or the enumeration fails.
