@@ -21,22 +21,18 @@ namespace kbdconfig
             selectedLabel.Text = Localization.GetString("DefAct_SelectedKeyLabel");
             cbExtended.Text = Localization.GetString("DefAct_ExtendedEmulation");
 
-            rbThis.Checked = (Action.KeyCode == -1);
-            rbOther.Checked = (Action.KeyCode != -1);
             cbExtended.Checked = Action.ExtendedEmulation;
             ShowSelectedKey();
         }
 
         private void ShowSelectedKey()
         {
-            int code = Action.KeyCode;
-            string name = KeyData.GetKeyName(code);
-            if (code == -1)
+            rbThis.Checked = (Action.KeyCode == -1);
+            rbOther.Checked = (Action.KeyCode != -1);
+            if (Action.KeyCode == -1)
                 selectedKey.Text = Localization.GetString("DefAct_SelectedCurrent");
-            else if (name.Length != 0)
-                selectedKey.Text = name + " [" + code.ToString() + "]";
             else
-                selectedKey.Text = code.ToString();
+                selectedKey.Text = new KeyData(Action.KeyCode, ModifierType.None).Name;
         }
 
         private void rbThis_Click(object sender, EventArgs e)
@@ -59,9 +55,6 @@ namespace kbdconfig
             }
             dlg.Dispose();
             BringFormToFront();
-
-            rbThis.Checked = (Action.KeyCode == -1);
-            rbOther.Checked = (Action.KeyCode != -1);
             ShowSelectedKey();
         }
 
